@@ -1,0 +1,75 @@
+/*
+ * Array helpers for random picks, membership and listing children.
+ */
+using UnityEngine;
+
+public static class ArrayExtensions
+{
+	public static T RandomItem<T>(this T[] array)
+	{
+		// The integer Random.Range excludes array.Length, so every index can come up. An empty
+		// array makes the index invalid.
+		return array[ Random.Range( 0, array.Length ) ];
+	}
+	public static T[] RandomArray<T>(this T[] array, int count)
+	{
+		T[] results = new T[count];
+		for(int i = 0; i < count; i++)
+		{
+			// Only when count is smaller than the array are picks kept distinct by redrawing until
+			// Contains is false. Otherwise repeats are allowed.
+			if(count < array.Length)
+			{
+				T obj = array.RandomItem();
+				while(results.Contains(obj))
+					obj = array.RandomItem();
+				results[i] = obj;
+			}
+			else
+				results[i] = array.RandomItem();
+		}
+		return results;
+	}
+	public static T[] RandomArray<T>(this T[] array, int count, bool canRepeat)
+	{
+		T[] results = new T[count];
+		for(int i = 0; i < count; i++)
+		{
+			if(count < array.Length)
+			{
+				T obj = array.RandomItem();
+				// canRepeat true skips the distinctness redraw even when count is below the array
+				// length.
+				if(!canRepeat) 
+					while(results.Contains(obj))
+						obj = array.RandomItem();
+				results[i] = obj;
+			}
+			else
+				results[i] = array.RandomItem();
+		}
+		return results;
+	}
+	public static bool Contains<T>(this T[] array, T obj)
+	{
+		for(int i = 0; i < array.Length; i++)
+		{
+			// Null entries, including unfilled slots of a new reference array, never count as a
+			// match.
+			if (array[i] != null && array[i].Equals(obj))
+				return true;
+		}
+		return false;
+	}
+	public static Transform[] Childs(this Transform transform)
+	{
+		// Skips the child at index 0, so it expects at least one child. With three children the
+		// result holds children 1 and 2.
+		Transform[] childs = new Transform[ transform.childCount-1 ];
+		for(int i = 1; i < transform.childCount; i++)
+		{
+			childs[i-1] = transform.GetChild(i);
+		}
+		return childs;
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class attackCd : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+    }
+}

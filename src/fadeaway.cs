@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class fadeaway : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+    }
+}
