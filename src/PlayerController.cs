@@ -1117,7 +1117,7 @@ public class PlayerController : MonoBehaviour
     {
 
     }
-    private SP_upgradeMenu SP;
+    private UpgradeManager SP;
     public Text counterLEVEL;
     public PlayerTriggerCollider PTC, PTCBack;
     public bool isFly;
