@@ -27,6 +27,8 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static string[] BuildList = new string[0];
         public static string SceneName { get; private set; }
+        // Every object of the scene, active or not, in creation order.
+        public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(g => !g.destroyed); } }
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
