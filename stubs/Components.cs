@@ -146,14 +146,16 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             float best = maxDistance;
-            foreach (Collider c in Engine.FindAll<Collider>().Where(c => c.enabled))
+            foreach (GameObject go in Engine.objects)
             {
-                Vector3 center = c.transform.position, half = c.transform.lossyScale / 2;
+                Vector3 center = go.transform.position, half = go.transform.lossyScale / 2;
+                if ((center - ray.origin).magnitude > best + half.magnitude) continue;
                 float near = float.MinValue, far = float.MaxValue;
                 bool inside = true, miss = false;
                 for (int axis = 0; axis < 3 && !miss; axis++)
                 {
-                    float o = Axis(ray.origin, axis), d = Axis(ray.direction, axis), lo = Axis(center, axis) - System.Math.Abs(Axis(half, axis)), hi = Axis(center, axis) + System.Math.Abs(Axis(half, axis));
+                    float o = Axis(ray.origin, axis), d = Axis(ray.direction, axis), h = System.Math.Abs(Axis(half, axis));
+                    float lo = Axis(center, axis) - h, hi = Axis(center, axis) + h;
                     inside &= o >= lo && o <= hi;
                     if (d == 0) miss = o < lo || o > hi;
                     else
@@ -163,7 +165,9 @@ namespace UnityEngine
                         far = System.Math.Min(far, System.Math.Max(t1, t2));
                     }
                 }
-                if (miss || inside || near > far || near < 0 || near > best) continue;
+                if (miss || inside || near > far || near < 0 || near > best || go.destroyed || !go.activeInHierarchy) continue;
+                Collider c = go.GetComponents<Collider>().FirstOrDefault(x => x.enabled);
+                if (c == null) continue;
                 best = near;
                 hit = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = c };
             }

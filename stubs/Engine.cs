@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         class Routine { public MonoBehaviour owner; public IEnumerator body; public float resumeAt; public int frame; }
 
-        static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly List<Routine> routines = new List<Routine>();
