@@ -77,10 +77,10 @@ public static class Scenes
             "Harvest the whole field.", "Gather 125 grain.", "Gather 250 grain in 240 seconds." };
         game.stars = Enumerable.Range(0, 4).Select(i => new Sprite { name = "stars" + i }).ToArray();
         game.level = Enumerable.Range(1, 6).Select(i => Prefab("level" + i)).ToArray();
+        game.player = Car("car", "Player", new Vector3(0, 0, -10)).gameObject;
         FillUi(game);
         foreach (string t in new[] { "Title", "TitleSh", "Txt", "TxtSh" }) Obj(t, game.screenTut.transform).AddComponent<Text>();
         Obj("stars", game.screenWin.transform).AddComponent<Image>();
-        Car("car", "Player", new Vector3(0, 0, -10));
         Car("car1", "Untagged", new Vector3(5, 0, -10)).botPoint = 1;
         for (int i = 1; i <= 3; i++)
         {
