@@ -361,6 +361,7 @@ public class PlayerController : MonoBehaviour
         {
             animstate = 3;
             eatf = eattimer;
+            XPf = XPtimer;
         }
     }
     void Start()

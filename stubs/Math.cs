@@ -90,7 +90,11 @@ namespace UnityEngine
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
         }
-        static float Degrees(double radians) { return Mathf.Repeat((float)(radians * Mathf.Rad2Deg), 360); }
+        static float Degrees(double radians)
+        {
+            float d = Mathf.Repeat((float)(radians * Mathf.Rad2Deg), 360);
+            return d >= 359.9999f ? 0 : d;
+        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {

@@ -26,6 +26,7 @@ namespace UnityEngine
             if (!ReferenceEquals(parentTransform, null)) parentTransform.children.Remove(this);
             parentTransform = p == null ? null : p;
             if (parentTransform != null) parentTransform.children.Add(this);
+            if (parentTransform != null && parentTransform.gameObject.prefab && !gameObject.prefab) Engine.MakePrefab(gameObject);
             if (worldPositionStays)
             {
                 position = wp;
