@@ -219,7 +219,9 @@ public static class Scenes
         Obj("food", null, "food", StartPosition + new Vector3(2, 0, 2)).AddComponent<BoxCollider>();
         Obj("Nektar", null, "Nektar", StartPosition + new Vector3(-2, 0, 2)).AddComponent<BoxCollider>();
         Obj("water", null, "water", StartPosition + new Vector3(0, 0, -30)).AddComponent<BoxCollider>();
-        Obj("building", null, "CanDamage", StartPosition + new Vector3(0, 0, 1.5f)).AddComponent<BoxCollider>();
+        GameObject building = Obj("building", null, "CanDamage", StartPosition + new Vector3(0, 0, 1.5f));
+        building.AddComponent<BoxCollider>();
+        building.layer = 12;
         Obj("arrow", pc.player.transform).AddComponent<looker>().player = pc.player;
         Obj("DayAndNight").AddComponent<DayAndNight>();
         RenderSettings.skybox = new Material();
