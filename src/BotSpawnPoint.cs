@@ -84,6 +84,7 @@ public class BotSpawnPoint : MonoBehaviour {
 						g = Instantiate(Resources.Load("Bots/"+PrefabNames[Random.Range(0,PrefabNames.Length)]), transform.position+new Vector3(0,0,0), Quaternion.Euler(new Vector3(0,Random.Range(0,359),0))) as GameObject;
 						g.transform.SetParent(transform);
 						bots.Add(g);
+						Bots.Add(g);
 					}
 				}
 			}

@@ -264,9 +264,6 @@ public class GameManager : MonoBehaviour {
     {
         SavePlayerData();
         Time.timeScale = 1;
-		// Runs after SavePlayerData, so the values just written are cleared as well before the
-		// scene reloads.
-		PlayerPrefs.DeleteAll ();
         Application.LoadLevel("game");
     }
 
@@ -422,7 +419,7 @@ public class GameManager : MonoBehaviour {
 		}
 
         // Прокачивается попа
-        GetComponent<PlayerController>().dmg_multiplier = (1 + PlayerPrefs.GetInt("Skill_0_lvl", 0) / 10f) * (1 + PlayerPrefs.GetInt("Horn", 0));
+        GetComponent<PlayerController>().dmg_multiplier = (1 + PlayerPrefs.GetInt("Skill_0_lvl", 0) / 10f) * (1 + PlayerPrefs.GetInt("horn", 0));
 
 		// In level mode, levels above 6 leave the mission text unchanged.
 		if (PlayerPrefs.GetInt ("GAMEMODE") == 0){

@@ -89,7 +89,7 @@ public class UpgradeManager : MonoBehaviour
         GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(100 * (agilityLvl));
         GetComponent<PlayerController>().Damage = 10 + attackLvl;
         GetComponent<PlayerController>().poopRad = poopLvl;
-        GetComponent<PlayerController>().dmg_multiplier = (1.0f + (PlayerPrefs.GetInt("Skill_0_lvl") / 10f)) * (1 + PlayerPrefs.GetInt("Horn", 0));
+        GetComponent<PlayerController>().dmg_multiplier = (1.0f + (PlayerPrefs.GetInt("Skill_0_lvl") / 10f)) * (1 + Horn);
 
         PlayerPrefs.SetInt("healthLvl", healthLvl);
         PlayerPrefs.SetInt("agilityLvl", agilityLvl);

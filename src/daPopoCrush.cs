@@ -22,6 +22,7 @@ public class daPopoCrush : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
+        GameManager.Instance.GetComponent<MissionManager>().objectCurrent++;
 
         if (collision.gameObject.tag == "Animal") {
             GameManager.Instance.playerInfo.xpCurrency += 100;

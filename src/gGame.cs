@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 
 public class gGame : MonoBehaviour {
 
@@ -219,7 +220,10 @@ public class gGame : MonoBehaviour {
     }
     private void PlayerController()
     {
-
+        m_wheel = CrossPlatformInputManager.GetAxis("Horizontal");
+        m_rpedal = Mathf.Abs(CrossPlatformInputManager.GetAxis("Vertical"));
+        m_moveUp = CrossPlatformInputManager.GetAxis("Vertical") >= 0;
+        m_lpedal = CrossPlatformInputManager.GetAxis("Jump");
     }
 
     void LoadLevel(int id)

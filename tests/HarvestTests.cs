@@ -84,4 +84,18 @@ public class HarvestTests
         Play.Run("click car1 AddZerno", "click car AddZerno");
         Assert.Single(Engine.SceneObjects, g => g.name == "zerno(Clone)");
     }
+
+    [Fact]
+    public void PlayersCarAnswersTheWheelAndThePedals()
+    {
+        Play.Load("harvest");
+        var car = Play.Get<CarController>("car");
+        Play.Run("frames 1", "click Camera SetPause False", "axis Vertical 1", "axis Horizontal 0.5", "frames 2");
+        Assert.Equal(25, car.WColBack[0].motorTorque);
+        Assert.Equal(15, car.WColForward[0].steerAngle, 3);
+        Play.Run("axis Vertical -1", "frames 2");
+        Assert.Equal(-25, car.WColBack[0].motorTorque);
+        Play.Run("axis Jump 1", "frames 2");
+        Assert.Equal(50, car.WColBack[0].brakeTorque);
+    }
 }

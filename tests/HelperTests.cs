@@ -34,4 +34,12 @@ public class HelperTests
         Assert.Equal(new Vector3(1, 5, 3), v.XZ(r));
         Assert.Equal(new Vector3(4, 2, 3), v.YZ(r));
     }
+
+    [Fact]
+    public void ChildsListsEveryChild()
+    {
+        var parent = new GameObject("parent").transform;
+        for (int i = 0; i < 3; i++) new GameObject("child" + i).transform.SetParent(parent);
+        Assert.Equal(new[] { "child0", "child1", "child2" }, System.Array.ConvertAll(parent.Childs(), c => c.name));
+    }
 }

@@ -174,4 +174,48 @@ public class SessionTests
         Play.Run("click GameManager GetMission 0 none");
         Assert.Equal(0, missions.killCurrent);
     }
+
+    [Fact]
+    public void LandedPoopsAndDefeatsAdvanceTheSideMissions()
+    {
+        Play.Game();
+        var missions = Play.Get<MissionManager>("GameManager");
+        Play.Run("click GameManager GetMission 1 none", "frames 1");
+        int target = missions.objectMax;
+        for (int i = 1; i < target; i++) Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
+        Assert.Equal((target - 1) + "/" + target, Play.Text("misProgress"));
+        Play.Run("click GameManager Poop", "hit daPopo building", "frames 1");
+        Assert.Equal(target * 100, Play.Manager.playerInfo.xpCurrency);
+        Assert.Equal("No task", Play.Text("misText"));
+        Play.Run("click GameManager GetMission 2 dogs", "touch trforward Dog", "frames 1");
+        Play.Get<BotController>("Dog").healthCurrent = 10;
+        Play.Run("click GameManager PlayerAttack", "frames 42", "click GameManager PlayerAttack", "frames 1");
+        Assert.Equal(missions.killMax == 1 ? 0 : 1, missions.killCurrent);
+    }
+
+    [Fact]
+    public void BoughtHornDoublesTheDamageNowAndAfterAReload()
+    {
+        Play.Game("xpCurrency 10000", "PLEVEL 26");
+        Play.Run("click GameManager UpgradeButton Horn");
+        Assert.Equal(0, Play.Manager.playerInfo.xpCurrency);
+        Assert.Equal(2, Play.Player.dmg_multiplier);
+        Play.Reload("game");
+        Play.Run("frames 1", "touch trforward Dog", "frames 1", "click GameManager PlayerAttack");
+        Assert.Equal(2, Play.Player.dmg_multiplier);
+        Assert.Equal(80, Play.Get<BotController>("Dog").healthCurrent);
+    }
+
+    [Fact]
+    public void RestartReloadsTheSavedLevelWithTheProgress()
+    {
+        Play.Game("LevelCurrent 2", "MaxOpenLevel 2", "xpCurrency 500", "healthLvl 1");
+        Play.Run("click GameManager LevelRestart", "frames 1");
+        Assert.Equal("Poop on a dog", Play.Text("TEXTMISS"));
+        Assert.Equal(500, Play.Manager.playerInfo.xpCurrency);
+        Assert.Equal(200, Play.Player.healthMax);
+        Play.Run("key F", "frames 1", "click GameManager LevelRestart", "frames 1");
+        Assert.Equal("Build a nest", Play.Text("TEXTMISS"));
+        Assert.Equal(3, PlayerPrefs.GetInt("MaxOpenLevel"));
+    }
 }

@@ -145,4 +145,12 @@ public class WorldScriptTests
         Play.Run("frames 1");
         Assert.True(Play.Find("survivalOnly").activeSelf);
     }
+
+    [Fact]
+    public void SpawnPointStopsAtItsMostBots()
+    {
+        Play.Game();
+        Play.Run("frames 3000");
+        Assert.Equal(7, Play.Find("BotSpawnPoint").transform.childCount);
+    }
 }
