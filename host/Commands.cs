@@ -90,9 +90,17 @@ public static class Commands
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) continue;
             found = true;
-            m.Invoke(b, m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+            m.Invoke(b, m.GetParameters().Select((p, i) => Argument(args[i], p.ParameterType)).ToArray());
         }
         if (!found) Console.WriteLine("no public method " + method + " with " + args.Length + " argument(s) on " + go.name);
+    }
+
+    // A joystick position is written X,Y.
+    static object Argument(string text, Type type)
+    {
+        if (type != typeof(Vector2)) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        float[] xy = text.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+        return new Vector2(xy[0], xy[1]);
     }
 
     static void Get(GameObject go)

@@ -44,9 +44,10 @@ public class SessionTests
         Play.Game();
         Play.Run("click GameManager ChangeState Pause");
         Assert.Equal(0, Time.timeScale);
-        Play.Run("click GameManager ChangeState Nowhere", "click GameManager IsPauseTrue", "frames 1");
+        Play.Run("click GameManager ChangeState Nowhere", "click GameManager IsPauseTrue", "click GameManager SetJoy 0.3,-1", "frames 1");
         Assert.Equal(GameManager.GameState.Pause, Play.Manager.gameState);
         Assert.Equal(0, Time.timeScale);
+        Assert.Equal(-1, Play.Manager.JoyPos.y);
         Play.Run("click GameManager IsPauseFalse", "click GameManager ChangeState Play");
         Assert.Equal(1, Time.timeScale);
         Play.Run("axis Horizontal 0.5", "frames 1");
