@@ -190,8 +190,10 @@ public class SessionTests
         Assert.Equal("No task", Play.Text("misText"));
         Play.Run("click GameManager GetMission 2 dogs", "touch trforward Dog", "frames 1");
         Play.Get<BotController>("Dog").healthCurrent = 10;
+        int kills = missions.killMax, money = Play.Manager.playerInfo.xpCurrency;
         Play.Run("click GameManager PlayerAttack", "frames 42", "click GameManager PlayerAttack", "frames 1");
-        Assert.Equal(missions.killMax == 1 ? 0 : 1, missions.killCurrent);
+        Assert.Equal(kills == 1 ? 0 : 1, missions.killCurrent);
+        Assert.Equal(kills == 1 ? money + 125 : money, Play.Manager.playerInfo.xpCurrency);
     }
 
     [Fact]
