@@ -50,7 +50,6 @@ namespace UnityEngine
 
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public GameObject gameObject { get { return this; } }
 
         public void SetActive(bool value)
         {
