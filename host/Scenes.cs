@@ -14,7 +14,7 @@ public static class Scenes
     // UI pieces that start hidden; the scripts show them.
     static readonly string[] Hidden = { "textLoading", "screenPause", "screenWin", "screenLose", "TextTowerAttack",
         "misonProgress", "btnFeed", "chichFoodBar", "aim", "btnClsePoop", "btnHeal", "btnSwipe", "btnSearch",
-        "textDeath", "TurboBottom", "btnDown", "rewardText", "popItSelf", "textTime" };
+        "textDeath", "TurboBottom", "btnDown", "rewardText", "popItSelf", "textTime", "bntGold" };
 
     public static void Register()
     {

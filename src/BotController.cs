@@ -7,13 +7,14 @@ public class BotController : MonoBehaviour
     public bool agressive;
     bool defeated;
 
-    // A bot counts once for the defeat missions, when its health first runs out.
+    // A bot counts once, when its health first runs out, and only while a defeat mission is open.
     void Update()
     {
         if (healthCurrent <= 0 && !defeated)
         {
             defeated = true;
-            GameManager.Instance.GetComponent<MissionManager>().killCurrent++;
+            if (GameManager.Instance.GetComponent<MissionManager>().myMisId == 2)
+                GameManager.Instance.GetComponent<MissionManager>().killCurrent++;
         }
     }
 }

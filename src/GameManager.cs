@@ -193,6 +193,11 @@ public class GameManager : MonoBehaviour {
 		CurrentLoseMoney.text = playerInfo.xpCurrency.ToString();
 		CurrencyText.text = playerInfo.xpCurrency.ToString();
 
+		// A full bar raises PLEVEL, and the XP over it starts the next bar.
+		if (playerInfo.XP >= 250 + (playerInfo.PLEVEL * 250)) {
+			playerInfo.XP -= 250 + (playerInfo.PLEVEL * 250);
+			playerInfo.PLEVEL++;
+		}
 		// Example: XP 125 at PLEVEL 1 gives 125/500 = 0.25.
 		xpBar.fillAmount = (float)playerInfo.XP / (float)(250 + (playerInfo.PLEVEL * 250));
 
@@ -450,6 +455,7 @@ public class GameManager : MonoBehaviour {
 		// of saved data.
 		if (w == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled) {
 			GetComponent<IfYouBuyItIGiveYouMoney> ().getMoney ();
+			PlayerPrefs.SetInt ("xpCurrency", playerInfo.xpCurrency);
 		}
 
 		// Writes the tutorial flag and any grant to disk now.

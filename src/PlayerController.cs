@@ -503,6 +503,7 @@ public class PlayerController : MonoBehaviour
                             Destroy(PTC.colobj);
                             isNonFood = false;
                             isDew = true;
+                            GameManager.Instance.bntGold.SetActive(true);
 							SoundPlay("soundEat");
 							XPf = 0;
 							PTC.colobj = null;
@@ -516,6 +517,7 @@ public class PlayerController : MonoBehaviour
 							isNonFood = false;
 
 							isNektar = true;
+							GameManager.Instance.bntGold.SetActive(true);
 
 
 

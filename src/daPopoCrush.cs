@@ -22,7 +22,8 @@ public class daPopoCrush : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        GameManager.Instance.GetComponent<MissionManager>().objectCurrent++;
+        if (GameManager.Instance.GetComponent<MissionManager>().myMisId == 1)
+            GameManager.Instance.GetComponent<MissionManager>().objectCurrent++;
 
         if (collision.gameObject.tag == "Animal") {
             GameManager.Instance.playerInfo.xpCurrency += 100;

@@ -26,6 +26,7 @@ public class SessionTests
         Assert.Equal(1, PlayerPrefs.GetInt("tutor"));
         Play.Reload("game");
         Assert.False(Play.Find("totObj").activeSelf);
+        Assert.Equal(100000, Play.Manager.playerInfo.xpCurrency);
     }
 
     [Fact]
@@ -146,17 +147,30 @@ public class SessionTests
         Assert.Equal(100, Play.Player.energyMax);
     }
 
-    [Fact]
-    public void SkillsNeedTheirPlayerLevel()
+    // Lands poops until the open poop mission is done.
+    static void FinishPoopMission()
     {
-        Play.Game("xpCurrency 20000", "PLEVEL 4");
+        while (Play.Get<MissionManager>("GameManager").myMisId == 1)
+            Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
+    }
+
+    [Fact]
+    public void MissionXPRaisesThePlayerLevelThatSkillsNeed()
+    {
+        Play.Game("xpCurrency 20000", "PLEVEL 4", "XP 1200");
         Play.Run("click GameManager UpgradeButton s1");
         Assert.False(Play.Find("btnHeal").activeSelf);
-        Play.Manager.playerInfo.PLEVEL = 5;
+        Play.Run("click GameManager GetMission 1 none", "frames 1");
+        int reward = Play.Get<MissionManager>("GameManager").misCount;
+        FinishPoopMission();
+        Play.Run("frames 1");
+        Assert.Equal(5, Play.Manager.playerInfo.PLEVEL);
+        Assert.Equal(1200 + reward - 1250, Play.Manager.playerInfo.XP);
+        Assert.Equal("5", Play.Text("counterLEVEL"));
         Play.Run("click GameManager UpgradeButton s1", "click GameManager UpgradeButton Horn");
         Assert.True(Play.Find("btnHeal").activeSelf);
         Assert.False(Play.Find("costHeal").activeSelf);
-        Assert.Equal(19000, Play.Manager.playerInfo.xpCurrency);
+        Assert.Equal(19000 + reward, Play.Manager.playerInfo.xpCurrency);
         Play.Reload("game");
         Assert.True(Play.Find("btnHeal").activeSelf);
     }
@@ -181,7 +195,11 @@ public class SessionTests
     {
         Play.Game();
         var missions = Play.Get<MissionManager>("GameManager");
+        Play.Get<BotController>("botHuman").healthCurrent = 0;
+        Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
         Play.Run("click GameManager GetMission 1 none", "frames 1");
+        Assert.Equal("0/" + missions.objectMax, Play.Text("misProgress"));
+        Assert.Equal(0, missions.killCurrent);
         int target = missions.objectMax;
         for (int i = 1; i < target; i++) Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
         Assert.Equal((target - 1) + "/" + target, Play.Text("misProgress"));
@@ -197,16 +215,17 @@ public class SessionTests
     }
 
     [Fact]
-    public void BoughtHornDoublesTheDamageNowAndAfterAReload()
+    public void BoughtAttackAndHornRaiseTheDamageNowAndAfterAReload()
     {
-        Play.Game("xpCurrency 10000", "PLEVEL 26");
-        Play.Run("click GameManager UpgradeButton Horn");
+        Play.Game("xpCurrency 10250", "PLEVEL 26");
+        Play.Run("click GameManager UpgradeButton Horn", "click GameManager UpgradeButton at");
         Assert.Equal(0, Play.Manager.playerInfo.xpCurrency);
-        Assert.Equal(2, Play.Player.dmg_multiplier);
+        Play.Run("frames 1", "touch trforward Dog", "frames 1", "click GameManager PlayerAttack");
+        Assert.Equal(78, Play.Get<BotController>("Dog").healthCurrent);
         Play.Reload("game");
         Play.Run("frames 1", "touch trforward Dog", "frames 1", "click GameManager PlayerAttack");
         Assert.Equal(2, Play.Player.dmg_multiplier);
-        Assert.Equal(80, Play.Get<BotController>("Dog").healthCurrent);
+        Assert.Equal(78, Play.Get<BotController>("Dog").healthCurrent);
     }
 
     [Fact]

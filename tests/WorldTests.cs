@@ -65,6 +65,7 @@ public class WorldTests
     public void EatingFillsTheStatsAndGoldPaysForIt()
     {
         Play.Game();
+        Assert.False(Play.Find("bntGold").activeSelf);
         var pc = Play.Player;
         pc.foodCurrent = 50;
         string log = Play.Run("touch trforward food", "frames 1", "click GameManager PlayerFood", "frames 2");
@@ -72,8 +73,10 @@ public class WorldTests
         Assert.Equal(52, pc.foodCurrent, 3);
         Assert.Equal(1, Play.Manager.playerInfo.xpCurrency);
         Assert.Null(Play.Find("food"));
+        Assert.True(Play.Find("bntGold").activeSelf);
         Play.Run("click GameManager AddGold", "click GameManager AddGold");
         Assert.Equal(51, Play.Manager.playerInfo.xpCurrency);
+        Assert.False(Play.Find("bntGold").activeSelf);
         pc.healthCurrent = 50;
         Play.Run("touch trforward Nektar", "frames 1", "click GameManager PlayerFood", "frames 2", "click GameManager AddGold");
         Assert.Equal(67, pc.foodCurrent, 3);
