@@ -20,5 +20,7 @@ public static class Program
         Console.WriteLine("scene " + Engine.SceneName);
         string line;
         while ((line = Console.ReadLine()) != null) Commands.Run(line);
+        // The end of the input quits the game, and Unity writes PlayerPrefs to disk on quit.
+        PlayerPrefs.Save();
     }
 }

@@ -82,7 +82,7 @@ public static class Scenes
         foreach (string t in new[] { "Title", "TitleSh", "Txt", "TxtSh" }) Obj(t, game.screenTut.transform).AddComponent<Text>();
         Obj("stars", game.screenWin.transform).AddComponent<Image>();
         Car("car1", "Untagged", new Vector3(5, 0, -10)).botPoint = 1;
-        for (int i = 1; i <= 3; i++)
+        for (int i = 1; i <= 32; i++)
         {
             Obj("p" + i, null, null, new Vector3(0, 0, 40 * i));
             Obj("gPoint" + i, null, null, new Vector3(0, 0, 40 * i - 20)).AddComponent<gPoint>().id = i;
@@ -129,7 +129,7 @@ public static class Scenes
         pc.trCenter = player.transform;
         pc.stPos = Obj("stPos", null, null, StartPosition).transform;
         pc.trJump = Obj("trJump", null, null, StartPosition + Vector3.up).transform;
-        pc.runSpeed = 5;
+        pc.runSpeed = 2;
         pc.speedFocus = 1;
         pc.turnSpeed = 2;
         pc.attackSpeed = 5;
@@ -137,10 +137,10 @@ public static class Scenes
         pc.stayAnims = new[] { "Idle" };
         pc.playerType = PlayerType.Ground;
 
-        // Cameras, screens and the named objects that the scripts find.
-        GameObject camera = Obj("Camera", null, "MainCamera", StartPosition + new Vector3(0, 3, -6));
+        // Cameras that ride with the pigeon, screens and the named objects that the scripts find.
+        GameObject camera = Obj("Camera", player.transform, "MainCamera", StartPosition + new Vector3(0, 3, -6));
         pc.mainCamera = camera.AddComponent<Camera>();
-        pc.poopCamera = Obj("PoopCamera", null, null, StartPosition + new Vector3(0, 10, 0)).AddComponent<Camera>();
+        pc.poopCamera = Obj("PoopCamera", player.transform, null, StartPosition + new Vector3(0, 10, 0)).AddComponent<Camera>();
         pc.poopCamera.enabled = false;
         Fade(Ui("FadeRed"));
         pc.FadeDeath = Ui("FadeDeath");
@@ -208,12 +208,15 @@ public static class Scenes
         spawn.AddComponent<MeshFilter>();
         spawn.AddComponent<BotSpawnPoint>();
         for (int i = 0; i < 5; i++) Bot("botHuman", StartPosition + new Vector3(-4 + 2 * i, 0, 6));
-        var dog = Bot("Dog", StartPosition + new Vector3(6, 0, 6));
-        dog.agressive = true;
-        var bar = Obj("healthBar", dog.transform).AddComponent<HealthIndicator>();
-        bar.botc = dog;
-        bar.ind = Obj("ind", bar.transform).transform;
-        bar.indb = Obj("indb", bar.transform).transform;
+        BotController[] dogs = Enumerable.Range(0, 5).Select(i => Bot("Dog", StartPosition + new Vector3(6, 0, 6 + 4 * i))).ToArray();
+        foreach (BotController dog in dogs)
+        {
+            dog.agressive = true;
+            var bar = Obj("healthBar", dog.transform).AddComponent<HealthIndicator>();
+            bar.botc = dog;
+            bar.ind = Obj("ind", bar.transform).transform;
+            bar.indb = Obj("indb", bar.transform).transform;
+        }
         GameObject horse = Animal(Obj("Horse", null, "foe", StartPosition + new Vector3(-6, 0, 6)));
         horse.AddComponent<Rigidbody>();
         Obj("food", null, "food", StartPosition + new Vector3(2, 0, 2)).AddComponent<BoxCollider>();
@@ -225,13 +228,13 @@ public static class Scenes
         Obj("arrow", pc.player.transform).AddComponent<looker>().player = pc.player;
         Obj("DayAndNight").AddComponent<DayAndNight>();
         RenderSettings.skybox = new Material();
-        var lod = Obj("Optimizer", null, null, StartPosition).AddComponent<Optimizer>();
+        var lod = pc.mainCamera.gameObject.AddComponent<Optimizer>();
         lod.on = true;
         lod.sqrDist = 100 * 100;
         lod.steps = 2;
         lod.gtag = "lod";
         Obj("nearHouse", null, "lod", StartPosition + new Vector3(50, 0, 0));
-        Obj("farHouse", null, "lod", StartPosition + new Vector3(500, 0, 0));
+        Obj("farHouse", null, "lod", StartPosition + new Vector3(0, 0, 130));
 
         var ring = Enumerable.Range(0, 4).Select(i => Obj("WP", null, "WP", StartPosition + new Vector3(i % 3 == 0 ? 60 : 100, 0, i < 2 ? 60 : 100)).AddComponent<WP>()).ToArray();
         for (int i = 0; i < ring.Length; i++) ring[i].next_wps = new List<Transform> { ring[(i + 1) % ring.Length].transform };
@@ -249,7 +252,7 @@ public static class Scenes
         cd.AddComponent<btnCd>().energy = 20;
         Ui("moneyCopy", true).AddComponent<imurroryou>().gm = gm;
         Obj("survivalOnly").AddComponent<iDontNeed>().gm = gm;
-        Obj("nameTag", dog.transform).AddComponent<lookatCam>();
+        Obj("nameTag", dogs[0].transform).AddComponent<lookatCam>();
         Obj("mapArrow").AddComponent<Map_ArrowRotator>();
     }
 

@@ -37,7 +37,8 @@ public class HarvestTests
     {
         Play.Load("harvest", "pclevel 3");
         Play.Run("frames 1", "click Camera SetPause False");
-        Play.Get<CarController>("car1").botPoint = 32;
+        for (int i = 2; i <= 32; i++) Play.Run("touch car gPoint" + i, "frames 1");
+        Assert.False(Play.Find("screenLose").activeSelf);
         Play.Run("frames 30");
         Assert.True(Play.Find("screenLose").activeSelf);
         Assert.Equal(0, Time.timeScale);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -39,5 +41,22 @@ public class MenuTests
         Assert.Equal(1, Play.Manager.playerInfo.GameMode);
         Assert.Equal("Survive", Play.Text("TEXTMISS"));
         Assert.Contains("OpenURL: https://example.org", Play.Run("click GameManager OpenGameURL https://example.org"));
+    }
+
+    [Fact]
+    public void QuittingTheHostSavesTheProgress()
+    {
+        Play.Load("menu", "tutor 1", "money 100", "LevelCurrent 2", "MaxOpenLevel 2");
+        string file = PlayerPrefs.FilePath;
+        Environment.SetEnvironmentVariable("PIGEON_PREFS", file);
+        TextReader input = Console.In;
+        TextWriter output = Console.Out;
+        Console.SetIn(new StringReader("frames 1\nkey F\nframes 1\n"));
+        Console.SetOut(new StringWriter());
+        Program.Main(new[] { "game" });
+        Console.SetIn(input);
+        Console.SetOut(output);
+        PlayerPrefs.FilePath = file;
+        Assert.Equal(3, PlayerPrefs.GetInt("MaxOpenLevel"));
     }
 }

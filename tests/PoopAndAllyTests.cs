@@ -65,7 +65,7 @@ public class PoopAndAllyTests
         Assert.Equal("ally", horse.tag);
         Assert.Equal(1, Play.Manager.allyCounter);
         Assert.True(cameBack || horse.healthCurrent == 10);
-        Play.Run("leave trforward Horse", "axis Vertical 1", "frames 150", "axis Vertical 0");
+        Play.Run("leave trforward Horse", "axis Vertical 1", "frames 300", "axis Vertical 0");
         float far = Vector3.Distance(horse.transform.position, Play.Find("Player").transform.position);
         Play.Run("frames 100");
         Assert.True(Vector3.Distance(horse.transform.position, Play.Find("Player").transform.position) < far - 2);

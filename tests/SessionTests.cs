@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -212,6 +213,24 @@ public class SessionTests
         Play.Run("click GameManager PlayerAttack", "frames 42", "click GameManager PlayerAttack", "frames 1");
         Assert.Equal(kills == 1 ? 0 : 1, missions.killCurrent);
         Assert.Equal(kills == 1 ? money + 125 : money, Play.Manager.playerInfo.xpCurrency);
+    }
+
+    [Fact]
+    public void FiveDogsServeTheBiggestDefeatMission()
+    {
+        Play.Game();
+        var missions = Play.Get<MissionManager>("GameManager");
+        do Play.Run("click GameManager GetMission 2 dogs"); while (missions.killMax < 5);
+        for (int i = 1; i <= 5; i++)
+        {
+            string dog = i == 1 ? "Dog" : "Dog#" + i;
+            Play.Run("touch trforward " + dog, "frames 42");
+            Engine.SceneObjects.Where(g => g.name == "Dog").ElementAt(i - 1).GetComponent<BotController>().healthCurrent = 10;
+            Play.Run("click GameManager PlayerAttack", "frames 1", "leave trforward " + dog);
+        }
+        Play.Run("frames 1");
+        Assert.Equal(0, missions.myMisId);
+        Assert.Equal(625, Play.Manager.playerInfo.xpCurrency);
     }
 
     [Fact]

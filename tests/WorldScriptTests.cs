@@ -29,7 +29,12 @@ public class WorldScriptTests
         var pc = Play.Player;
         Play.Run("hit Player building", "frames 1");
         Assert.Equal(100, pc.healthCurrent);
-        Play.Run("click GameManager Fly", "frames 1", "hit Player building", "frames 1");
+        Play.Run("click GameManager Fly", "frames 1");
+        pc.energyCurrent = 30;
+        Play.Run("frames 1", "hit Player building", "frames 1");
+        Assert.Equal(100, pc.healthCurrent);
+        pc.energyCurrent = 100;
+        Play.Run("frames 1", "hit Player building", "frames 1");
         Assert.Equal(95, pc.healthCurrent);
         Play.Run("touch Player carTrigger", "frames 1");
         Assert.Equal(45, pc.healthCurrent);
@@ -113,6 +118,12 @@ public class WorldScriptTests
         Assert.Equal(RenderSettings.skybox.GetFloat("_Exposure"), RenderSettings.ambientIntensity);
         Assert.True(RenderSettings.ambientIntensity < 0.9f);
         Assert.True(Play.Find("nearHouse").activeSelf);
+        Assert.False(Play.Find("farHouse").activeSelf);
+        Play.Run("axis Vertical 1", "frames 400");
+        Assert.True(Play.Find("farHouse").activeSelf);
+        Transform camera = Play.Find("Camera").transform, bar = Play.Find("healthBar").transform;
+        Assert.True(Vector3.Dot(bar.forward, (camera.position - bar.position).normalized) > 0.999f);
+        Play.Run("axis Vertical 0", "axis Horizontal 1", "frames 45", "axis Horizontal 0", "axis Vertical 1", "frames 400");
         Assert.False(Play.Find("farHouse").activeSelf);
     }
 

@@ -27,10 +27,10 @@ public class WorldTests
         Play.Game();
         Play.Run("axis Vertical 1", "frames 50", "axis Vertical 0", "axis Horizontal 1", "frames 10", "axis Horizontal 0");
         Transform player = Play.Find("Player").transform;
-        Assert.Equal(408, player.position.z, 3);
+        Assert.Equal(405, player.position.z, 3);
         Assert.Equal(40, player.eulerAngles.y, 3);
         Play.Run("click GameManager Fly", "axis Vertical 1", "frames 50");
-        Assert.True(player.position.y > 53);
+        Assert.True(player.position.y > 52);
         Assert.False(Play.Find("btnFly").activeSelf);
         Assert.True(Play.Find("btnTurbo").activeSelf);
         Assert.True(Play.Player.energyCurrent < 100);
