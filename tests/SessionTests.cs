@@ -148,11 +148,10 @@ public class SessionTests
         Assert.Equal(100, Play.Player.energyMax);
     }
 
-    // Lands poops until the open poop mission is done.
-    static void FinishPoopMission()
+    // Fills the poop, aims and lands one poop on the building.
+    static void LandPoop()
     {
-        while (Play.Get<MissionManager>("GameManager").myMisId == 1)
-            Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
+        Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
     }
 
     [Fact]
@@ -163,7 +162,7 @@ public class SessionTests
         Assert.False(Play.Find("btnHeal").activeSelf);
         Play.Run("click GameManager GetMission 1 none", "frames 1");
         int reward = Play.Get<MissionManager>("GameManager").misCount;
-        FinishPoopMission();
+        while (Play.Get<MissionManager>("GameManager").myMisId == 1) LandPoop();
         Play.Run("frames 1");
         Assert.Equal(5, Play.Manager.playerInfo.PLEVEL);
         Assert.Equal(1200 + reward - 1250, Play.Manager.playerInfo.XP);
@@ -197,12 +196,12 @@ public class SessionTests
         Play.Game();
         var missions = Play.Get<MissionManager>("GameManager");
         Play.Get<BotController>("botHuman").healthCurrent = 0;
-        Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
+        LandPoop();
         Play.Run("click GameManager GetMission 1 none", "frames 1");
         Assert.Equal("0/" + missions.objectMax, Play.Text("misProgress"));
         Assert.Equal(0, missions.killCurrent);
         int target = missions.objectMax;
-        for (int i = 1; i < target; i++) Play.Run("key P", "frames 1", "click GameManager Poop", "click GameManager Poop", "hit daPopo building", "frames 1");
+        for (int i = 1; i < target; i++) LandPoop();
         Assert.Equal((target - 1) + "/" + target, Play.Text("misProgress"));
         Play.Run("click GameManager Poop", "hit daPopo building", "frames 1");
         Assert.Equal(target * 100, Play.Manager.playerInfo.xpCurrency);

@@ -5,6 +5,11 @@ using Xunit;
 
 public class WorldScriptTests
 {
+    static void AssertFaces(Transform t, Vector3 target)
+    {
+        Assert.True(Vector3.Dot(t.forward, (target - t.position).normalized) > 0.999f);
+    }
+
     [Fact]
     public void HungerFallsEverySixSecondsAndStarvingHurts()
     {
@@ -101,8 +106,7 @@ public class WorldScriptTests
         Assert.All(places, p => Assert.True(p.transform.position.y >= 53 && p.transform.parent.CompareTag("TR")));
         Play.Run("frames 1");
         Transform arrow = Play.Find("arrow").transform;
-        Vector3 toNearest = (places[0].transform.position - arrow.position).normalized;
-        Assert.True(Vector3.Dot(arrow.forward, toNearest) > 0.999f);
+        AssertFaces(arrow, places[0].transform.position);
         Play.Load("game", "tutor 1", "LevelCurrent 1");
         Play.Run("frames 1");
         Assert.False(Play.Find("arrow").activeSelf);
@@ -121,8 +125,7 @@ public class WorldScriptTests
         Assert.False(Play.Find("farHouse").activeSelf);
         Play.Run("axis Vertical 1", "frames 400");
         Assert.True(Play.Find("farHouse").activeSelf);
-        Transform camera = Play.Find("Camera").transform, bar = Play.Find("healthBar").transform;
-        Assert.True(Vector3.Dot(bar.forward, (camera.position - bar.position).normalized) > 0.999f);
+        AssertFaces(Play.Find("healthBar").transform, Play.Find("Camera").transform.position);
         Play.Run("axis Vertical 0", "axis Horizontal 1", "frames 45", "axis Horizontal 0", "axis Vertical 1", "frames 400");
         Assert.False(Play.Find("farHouse").activeSelf);
     }
@@ -146,8 +149,7 @@ public class WorldScriptTests
         Assert.Equal(79, marker.position.y, 3);
         Assert.Equal(180, marker.eulerAngles.y, 3);
         Assert.Equal(220, Play.Find("mapArrow").transform.eulerAngles.y, 3);
-        Transform tag = Play.Find("nameTag").transform;
-        Assert.True(Vector3.Dot(tag.forward, (Play.Find("Camera").transform.position - tag.position).normalized) > 0.999f);
+        AssertFaces(Play.Find("nameTag").transform, Play.Find("Camera").transform.position);
         Play.Run("click FadeRed StartFade", "frames 10");
         Assert.Equal(0.4f, Play.Get<Image>("FadeRed").color.a, 3);
         Play.Run("frames 40");
