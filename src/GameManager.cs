@@ -130,9 +130,9 @@ public class GameManager : MonoBehaviour {
     void Awake()
     {
         LoadPlayerData();
-        // Runs after LoadPlayerData, so this Play state is the last one applied at start, even
-        // when the tutorial branch set Pause.
-        ChangeState("Play");
+        // On a first run the tutorial branch of LoadPlayerData has paused, and that pause stays.
+        if (tutor != 0)
+            ChangeState("Play");
     }
 
     // Запрещает движения при открытом экране паузы
@@ -275,8 +275,9 @@ public class GameManager : MonoBehaviour {
     // Загружает следующий уровень (то есть текущая игровая сцена "game" пересобирается, но уже со следующим уровнем)
     public void LevelNext()
     {
-		// Level 10 is the ceiling: at 10 the scene reloads with the same level.
-		if (playerInfo.LevelCurrent != 10) {
+		// Win has already raised LevelCurrent. Otherwise level 10 is the ceiling: at 10 the scene
+		// reloads with the same level.
+		if (playerInfo.LevelCurrent != 10 && gameState != GameState.Win) {
 			SavePlayerData ();
 			playerInfo.LevelCurrent++;
 		}
@@ -308,6 +309,8 @@ public class GameManager : MonoBehaviour {
 
         gameState = GameState.Win;
         Time.timeScale = 0;
+        // Setting isPause keeps Update from restarting time while the win screen is shown.
+        isPause = true;
         screenGame.SetActive(false);
         screenWin.SetActive(true);
         // Stores the time within the current 180-second window.
@@ -418,6 +421,8 @@ public class GameManager : MonoBehaviour {
 		if (tutor == 0) {
 			totObj.SetActive(true);
 			ChangeState("Pause");
+			// Keeps Update from restarting time behind the tutorial.
+			IsPauseTrue();
 		} else {
 			totObj.SetActive(false);
 			ChangeState("Play");

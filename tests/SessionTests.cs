@@ -11,6 +11,7 @@ public class SessionTests
         Play.Run("frames 1");
         Assert.True(Play.Find("totObj").activeSelf);
         Assert.Equal(GameManager.GameState.Pause, Play.Manager.gameState);
+        Assert.Equal(0, Time.timeScale);
         Assert.Equal("Poop on a dog", Play.Text("TEXTMISS"));
         Assert.Equal(300, Play.Player.healthMax);
         Assert.Equal(300, Play.Player.healthCurrent);
@@ -69,6 +70,7 @@ public class SessionTests
         f.SetValue(Play.Manager, f.FieldType == typeof(bool) ? (object)(value == 1) : value);
         Play.Run("frames 1");
         Assert.Equal(GameManager.GameState.Win, Play.Manager.gameState);
+        Assert.Equal(0, Time.timeScale);
         Assert.True(Play.Find("screenWin").activeSelf);
         Assert.Equal(level + 1, PlayerPrefs.GetInt("LevelCurrent"));
         Assert.Equal(level + 1, PlayerPrefs.GetInt("MaxOpenLevel"));
@@ -104,7 +106,7 @@ public class SessionTests
     public void AfterAGameTheMenuAndTheNextLevelLoad()
     {
         Play.Game("LevelCurrent 2", "MaxOpenLevel 2");
-        Play.Run("click GameManager LevelNext");
+        Play.Run("key F", "frames 1", "click GameManager LevelNext");
         Assert.Equal(3, Play.Manager.playerInfo.LevelCurrent);
         Play.Run("click GameManager LoadMenu 1");
         Assert.Equal("menu", Engine.SceneName);
