@@ -25,7 +25,7 @@ public class CarController : MonoBehaviour {
     public GameObject zerno;
     public Transform zernoPoint;
     private void Start() {
-        GameObject.Find("Camera").GetComponent<gGame>().player = gameObject;
+        if (!isBot) GameObject.Find("Camera").GetComponent<gGame>().player = gameObject;
         GetComponent<Rigidbody>().centerOfMass = COM.localPosition; 
 		wheels = new WheelData[WColForward.Length + WColBack.Length];
 		for (int i = 0; i < WColForward.Length; i++)

@@ -164,7 +164,7 @@ public class gGame : MonoBehaviour {
                     Win();
                 }
                 int pt = GameObject.Find("car1").GetComponent<CarController>().botPoint;
-                if (pt == 32)
+                if (pt == 32 && p_Score < p_ScoreNeed)
                 {
                     Lose();
                 }

@@ -76,6 +76,7 @@ public class HarvestTests
         Play.Load("harvest");
         Play.Run("frames 1", "click Camera SetPause False", "frames 1");
         var bot = Play.Get<CarController>("car1");
+        Assert.Equal("car", Play.Get<gGame>("Camera").player.name);
         Assert.InRange(bot.WColForward[0].steerAngle, -30, -1);
         Assert.Equal(17.5f, bot.WColBack[0].motorTorque, 3);
         Play.Run("touch car gPoint3", "frames 1");
