@@ -160,7 +160,7 @@ public class PlayerController : MonoBehaviour
 		daPopo.SetActive (true);
 
 		popItSelf.SetActive (true);
-		popItSelf.transform.localScale *= (1+poopRad);
+		popItSelf.transform.localScale = Vector3.one * (1+poopRad);
 
 		yield return new WaitForSeconds (1);
 
@@ -277,18 +277,18 @@ public class PlayerController : MonoBehaviour
 				if (gm.JoyPos.y > 0.8f)
 				{
                     animstate = 1;
-					vel += transform.forward * runSpeed * Time.fixedDeltaTime * gm.JoyPos.y*speedFocus;
+					vel += transform.forward * runSpeed * Time.deltaTime * gm.JoyPos.y*speedFocus;
 				}
                 else if (gm.JoyPos.y < 0.8f && gm.JoyPos.y > 0)
                 {
                     animstate = 2;
-					vel += transform.forward * runSpeed * Time.fixedDeltaTime * gm.JoyPos.y*speedFocus/1.5f;
+					vel += transform.forward * runSpeed * Time.deltaTime * gm.JoyPos.y*speedFocus/1.5f;
 				}
                 else if (gm.JoyPos.y < 0)
                 {
                       
                     animstate = 5;
-					vel += transform.forward * runSpeed * Time.fixedDeltaTime * (gm.JoyPos.y/3)*speedFocus;
+					vel += transform.forward * runSpeed * Time.deltaTime * (gm.JoyPos.y/3)*speedFocus;
 				}
 
                 if (vel !=new Vector3(0,0,0))
@@ -348,7 +348,7 @@ public class PlayerController : MonoBehaviour
     public int poopRad;
     public void PlayerTurbo()
     {
-        if (playerType != PlayerType.Ground)
+        if (playerType != PlayerType.Ground && energyCurrent >= 15)
         {
 			energyCurrent -= 15;
             timeTurbo = timeTurboMax;

@@ -6,7 +6,7 @@ public class PoopAndAllyTests
     [Fact]
     public void FivePoopedPassersWinLevelOneAndASecondPoopOnOneDoesNotCount()
     {
-        Play.Game("LevelCurrent 1");
+        Play.Game("LevelCurrent 1", "poopLvl 1");
         var pc = Play.Player;
         Play.Run("key P", "frames 1", "click GameManager Poop");
         Assert.Equal(0.15f, Time.timeScale, 3);
@@ -25,6 +25,7 @@ public class PoopAndAllyTests
         Assert.Equal(200, Play.Manager.playerInfo.xpCurrency);
         for (int i = 2; i <= 5; i++) Play.Run("key P", "frames 1", "click GameManager Poop", "hit daPopo botHuman#" + i, "frames 1");
         Assert.Equal(5, Play.Manager.popcounter);
+        Assert.Equal(2, Play.Find("popItSelf").transform.localScale.x);
         Play.Run("frames 1");
         Assert.True(Play.Find("screenWin").activeSelf);
     }

@@ -29,6 +29,9 @@ public class WorldTests
         Transform player = Play.Find("Player").transform;
         Assert.Equal(405, player.position.z, 3);
         Assert.Equal(40, player.eulerAngles.y, 3);
+        Vector3 before = player.position;
+        Play.Run("click GameManager Poop", "axis Vertical 1", "frames 50", "axis Vertical 0", "click GameManager ExitPoop");
+        Assert.Equal(0.75f, Vector3.Distance(before, player.position), 2);
         Play.Run("click GameManager Fly", "axis Vertical 1", "frames 50");
         Assert.True(player.position.y > 52);
         Assert.False(Play.Find("btnFly").activeSelf);
