@@ -17,11 +17,11 @@ public static class ArrayExtensions
 		for(int i = 0; i < count; i++)
 		{
 			// Only when count is smaller than the array are picks kept distinct by redrawing until
-			// Contains is false. Otherwise repeats are allowed.
+			// the picks so far don't hold it. Otherwise repeats are allowed.
 			if(count < array.Length)
 			{
 				T obj = array.RandomItem();
-				while(results.Contains(obj))
+				while(System.Array.IndexOf(results, obj, 0, i) >= 0)
 					obj = array.RandomItem();
 				results[i] = obj;
 			}
@@ -41,7 +41,7 @@ public static class ArrayExtensions
 				// canRepeat true skips the distinctness redraw even when count is below the array
 				// length.
 				if(!canRepeat) 
-					while(results.Contains(obj))
+					while(System.Array.IndexOf(results, obj, 0, i) >= 0)
 						obj = array.RandomItem();
 				results[i] = obj;
 			}

@@ -76,7 +76,7 @@ public class BotSpawnPoint : MonoBehaviour {
 							}
 						}
 						else{
-							bots.RemoveAt(j);
+							bots.RemoveAt(j--);
 						}
 					}
 

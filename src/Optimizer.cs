@@ -22,7 +22,7 @@ public class Optimizer : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(on){
+		if(on && g.Length > 0){
 			for(int i=1; i<=steps; i++){
 				x++;
 				if(x >= g.Length)x = 0;
