@@ -49,7 +49,7 @@ public class Car : MonoBehaviour
     public float tt = 0f;
 
 
-    float[] RDLs = new float[] { 4f, 8f, 6f };
+    float[] remainingDistanceLimits = new float[] { 4f, 8f, 6f };
 
     [SerializeField]
     private float RemainingDistanceLimit;
@@ -83,7 +83,7 @@ public class Car : MonoBehaviour
 
         if (botType == BotType.Civil)
         {
-            RemainingDistanceLimit = RDLs[0];
+            RemainingDistanceLimit = remainingDistanceLimits[0];
             agent.acceleration = 40;
         }
     }
@@ -107,14 +107,14 @@ public class Car : MonoBehaviour
     void CloserWP()
     {
 
-        GameObject[] GOs = GameObject.FindGameObjectsWithTag("WP");
+        GameObject[] points = GameObject.FindGameObjectsWithTag("WP");
         float best = 9990f;
-        for (int g = 0; g < GOs.Length; g++)
+        for (int p = 0; p < points.Length; p++)
         {
-            if (Vector3.Distance(GOs[g].transform.position, gameObject.transform.position) < best)
+            if (Vector3.Distance(points[p].transform.position, gameObject.transform.position) < best)
             {
-                best = Vector3.Distance(GOs[g].transform.position, gameObject.transform.position);
-                current_wp = GOs[g].transform;
+                best = Vector3.Distance(points[p].transform.position, gameObject.transform.position);
+                current_wp = points[p].transform;
 
             }
         }

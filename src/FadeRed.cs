@@ -4,18 +4,18 @@ public class FadeRed : MonoBehaviour {
 
 	public bool on;
 	public float intensity, speed;
-	private float t;
+	private float alpha;
 	private Color cimg;
 
 	// Use this for initialization
 	void Awake () {
-		t = 0;
+		alpha = 0;
 	}
 	
 	public void StartFade(){
 		GetComponent<UnityEngine.UI.Image>().color = new Color(GetComponent<UnityEngine.UI.Image>().color.r, GetComponent<UnityEngine.UI.Image>().color.g,
 						GetComponent<UnityEngine.UI.Image>().color.b, intensity);
-		t = intensity;
+		alpha = intensity;
 	 	on = true;
 	}
 	// Update is called once per frame
@@ -23,11 +23,11 @@ public class FadeRed : MonoBehaviour {
 	{
 	  if(on)
 		{
-			t -= Time.deltaTime*speed;
+			alpha -= Time.deltaTime*speed;
 			GetComponent<UnityEngine.UI.Image>().color = new Color(GetComponent<UnityEngine.UI.Image>().color.r, GetComponent<UnityEngine.UI.Image>().color.g,
-						GetComponent<UnityEngine.UI.Image>().color.b, t);
-			if(t < 0){
-				t = 0;
+						GetComponent<UnityEngine.UI.Image>().color.b, alpha);
+			if(alpha < 0){
+				alpha = 0;
 				GetComponent<UnityEngine.UI.Image>().color = new Color(GetComponent<UnityEngine.UI.Image>().color.r, GetComponent<UnityEngine.UI.Image>().color.g,
 						GetComponent<UnityEngine.UI.Image>().color.b, 0f);
 				on = false;

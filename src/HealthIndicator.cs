@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class HealthIndicator : MonoBehaviour {
 
-	GameObject p;
+	GameObject cam;
 	public BotController botc;
 	public Transform ind, indb;
 	public float proc;
 
 	void Awake(){
-		p = GameObject.Find("Camera");
+		cam = GameObject.Find("Camera");
 	}
 
 	void Update () {
@@ -22,6 +22,6 @@ public class HealthIndicator : MonoBehaviour {
 		ind.localScale = new Vector3(proc,1,1);
 		indb.localScale = new Vector3(1-proc,1,1);
 
-		transform.LookAt(p.transform.position);
+		transform.LookAt(cam.transform.position);
 	}
 }

@@ -70,8 +70,8 @@ public class MenuManager : MonoBehaviour {
     void Start()
     {
         LoadPlayerData();
-		int asdqwe = PlayerPrefs.GetInt ("lvls", 0);
-		if (asdqwe == 0) {
+		int levelsFlag = PlayerPrefs.GetInt ("lvls", 0);
+		if (levelsFlag == 0) {
 			modes.SetActive (true);
 			lvls.SetActive (false);
 		} else {

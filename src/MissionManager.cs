@@ -24,7 +24,7 @@ public class MissionManager : MonoBehaviour {
 
     public Text misCountText;
 
-    private bool misCopmlite;
+    private bool misComplete;
 
     public GameObject misWindow;
     public GameObject misBtn;
@@ -39,21 +39,21 @@ public class MissionManager : MonoBehaviour {
 	void Update () {
         // The flag ensures each completion is rewarded only once, since SetMission resets it along
         // with myMisId.
-        if (myMisId == 1 && !misCopmlite)
+        if (myMisId == 1 && !misComplete)
         {
             misProgress.text = objectCurrent.ToString() + "/" + objectMax.ToString();
             if (objectCurrent >= objectMax)
             {
-                misCopmlite = true;
+                misComplete = true;
                 SetMission();
             }
         }
-        if (myMisId == 2 && !misCopmlite)
+        if (myMisId == 2 && !misComplete)
         {
             misProgress.text = killCurrent.ToString() + "/" + killMax.ToString();
             if (killCurrent >= killMax)
             {
-                misCopmlite = true;
+                misComplete = true;
                 SetMission();
             }
         }
@@ -61,7 +61,7 @@ public class MissionManager : MonoBehaviour {
 
     public void SetMission() {
         // Does nothing unless Update has marked the mission complete.
-        if (misCopmlite)
+        if (misComplete)
         {
             if (myMisId == 1)
             {
@@ -84,7 +84,7 @@ public class MissionManager : MonoBehaviour {
             misProgress.text = "?/?";
             misCountText.text = "0";
             myMisId = 0;
-            misCopmlite = false;
+            misComplete = false;
         }
     }
 

@@ -6,36 +6,36 @@ public class Optimizer : MonoBehaviour {
 	public float sqrDist;
 	public int steps;
 	public string gtag;
-	int x = 0;
-	GameObject[] g;
-	Transform[] trg;
-	Vector3 vdist;
+	int current = 0;
+	GameObject[] objects;
+	Transform[] targets;
+	Vector3 offset;
 	Transform tr;
 	void Start () {
 		tr = transform;
-		g = GameObject.FindGameObjectsWithTag(gtag);
-		trg = new Transform[g.Length];
-		for(int i=0; i<g.Length; i++){
-			trg[i] = g[i].transform;
+		objects = GameObject.FindGameObjectsWithTag(gtag);
+		targets = new Transform[objects.Length];
+		for(int i=0; i<objects.Length; i++){
+			targets[i] = objects[i].transform;
 		}
-		Debug.Log("<color=red>LOD OBJS = "+g.Length+"</color>");
+		Debug.Log("<color=red>LOD OBJS = "+objects.Length+"</color>");
 	}
 	
 	void Update () {
-		if(on && g.Length > 0){
+		if(on && objects.Length > 0){
 			for(int i=1; i<=steps; i++){
-				x++;
-				if(x >= g.Length)x = 0;
-				if(g[x] != null){
-					vdist = trg[x].position - tr.position;
-					if(g[x].activeSelf){
-						if(vdist.sqrMagnitude >= sqrDist){
-							g[x].SetActive(false);
+				current++;
+				if(current >= objects.Length)current = 0;
+				if(objects[current] != null){
+					offset = targets[current].position - tr.position;
+					if(objects[current].activeSelf){
+						if(offset.sqrMagnitude >= sqrDist){
+							objects[current].SetActive(false);
 						}
 					}
 					else
-						if(vdist.sqrMagnitude <= sqrDist){
-							g[x].SetActive(true);
+						if(offset.sqrMagnitude <= sqrDist){
+							objects[current].SetActive(true);
 						}
 				}
 			}

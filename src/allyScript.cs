@@ -30,11 +30,11 @@ public class allyScript : MonoBehaviour
     {
         pl = GameObject.Find("Player");
         startPos = transform.position;
-        int v = UnityEngine.Random.Range(0, 10);
-        if(v == 0) {
+        int roll = UnityEngine.Random.Range(0, 10);
+        if(roll == 0) {
             changeStand = false;
         }
-        if(v == 1) {
+        if(roll == 1) {
             changeStand = true;
         }
 
@@ -88,8 +88,8 @@ public class allyScript : MonoBehaviour
                     else
                     {
                         anim.CrossFade("Hop");
-                        int v = UnityEngine.Random.Range(0, 100);
-                        if (v == 0)
+                        int roll = UnityEngine.Random.Range(0, 100);
+                        if (roll == 0)
                         {
                             enemy.GetComponent<BotController>().healthCurrent -= damage;
                         }
@@ -132,32 +132,32 @@ public class allyScript : MonoBehaviour
         }
         else
         {
-            int v = UnityEngine.Random.Range(0, 201);
-            if (v == 0)
+            int roll = UnityEngine.Random.Range(0, 201);
+            if (roll == 0)
             {
                 changeStand = false;
             }
-            if (v == 200)
+            if (roll == 200)
             {
                 changeStand = true;
             }
             if (changeStand)
             {
-                int v2 = UnityEngine.Random.Range(0, 201);
-                if (v2 == 0)
+                int rollRot = UnityEngine.Random.Range(0, 201);
+                if (rollRot == 0)
                 {
                     changeRot = false;
                 }
-                if (v2 == 200)
+                if (rollRot == 200)
                 {
                     changeRot = true;
                 }
-                int v3 = UnityEngine.Random.Range(0, 201);
-                if (v3 == 0)
+                int rollWalkRot = UnityEngine.Random.Range(0, 201);
+                if (rollWalkRot == 0)
                 {
                     changeWalkRot = false;
                 }
-                if (v3 == 200)
+                if (rollWalkRot == 200)
                 {
                     changeWalkRot = true;
                 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class looker : MonoBehaviour
 {
-    GameObject[] bpl;
+    GameObject[] places;
     public GameObject player;
     private static looker _instance;
     
@@ -27,32 +27,30 @@ public class looker : MonoBehaviour
                 gameObject.SetActive(false);
             }
         }
-        bpl = GameObject.FindGameObjectsWithTag("BuildingPlace");
+        places = GameObject.FindGameObjectsWithTag("BuildingPlace");
     }
     public void updateNests()
     {
-        bpl = GameObject.FindGameObjectsWithTag("BuildingPlace");
+        places = GameObject.FindGameObjectsWithTag("BuildingPlace");
     }
     // Update is called once per frame
     void Update()
     {
         float dist = 1000000000000;
-        for(int i = 0; i < bpl.Length; i++) {
-            if(bpl[i] != null) {
-                if(bpl[i].transform.Find("Nest") != null) {
-                    if(bpl[i].transform.Find("Nest").transform.Find("chicks") != null || bpl[i].transform.Find("Nest").transform.Find("chicks(Clone)") != null) {
-                        if((player.transform.position - bpl[i].transform.position).magnitude < dist) {
-                            dist = (player.transform.position - bpl[i].transform.position).magnitude;
-                            Vector3 vvd = transform.localRotation.eulerAngles;
-                            transform.LookAt(bpl[i].transform);
+        for(int i = 0; i < places.Length; i++) {
+            if(places[i] != null) {
+                if(places[i].transform.Find("Nest") != null) {
+                    if(places[i].transform.Find("Nest").transform.Find("chicks") != null || places[i].transform.Find("Nest").transform.Find("chicks(Clone)") != null) {
+                        if((player.transform.position - places[i].transform.position).magnitude < dist) {
+                            dist = (player.transform.position - places[i].transform.position).magnitude;
+                            transform.LookAt(places[i].transform);
                         }
                     }
                 }
                 else {
-                    if((player.transform.position - bpl[i].transform.position).magnitude < dist) {
-                        dist = (player.transform.position - bpl[i].transform.position).magnitude;
-                        Vector3 vvd = transform.localRotation.eulerAngles;
-                        transform.LookAt(bpl[i].transform);
+                    if((player.transform.position - places[i].transform.position).magnitude < dist) {
+                        dist = (player.transform.position - places[i].transform.position).magnitude;
+                        transform.LookAt(places[i].transform);
                     }
                 }
             }
