@@ -12,14 +12,14 @@ public class BotSpawnPoint : MonoBehaviour {
 	public int RandomInstancePercent = 50;
 	public string[] PrefabNames = new string[]{ "botMan","botHuman","vetki"};
 	
-	private Transform pltr;
-	private Transform wtrtr;
+	private Transform playerTransform;
+	private Transform waterTransform;
 	public List<GameObject> bots;
 	private static List<GameObject> _bots;
-	private float d,md;
+	private float distance,minDistance;
 	private float t;
-	private GameObject g;
-	private int rnd;
+	private GameObject bot;
+	private int roll;
 
 	public static List<GameObject> Bots{
 		get{
@@ -36,7 +36,7 @@ public class BotSpawnPoint : MonoBehaviour {
 		Destroy(GetComponent<MeshRenderer>());
 		Destroy(GetComponent<MeshFilter>());
 
-		pltr = GameObject.Find("Player").transform;
+		playerTransform = GameObject.Find("Player").transform;
 
 		bots = new List<GameObject>();
 		if(Bots.Count>0){
@@ -55,24 +55,22 @@ public class BotSpawnPoint : MonoBehaviour {
 
 	void CreateBot(){
 
-		rnd = Random.Range(1,100);
+		roll = Random.Range(1,100);
 
-		if(rnd <= RandomInstancePercent){
+		if(roll <= RandomInstancePercent){
 		
-			d = Vector3.Distance (pltr.position,transform.position);
+			distance = Vector3.Distance (playerTransform.position,transform.position);
 		
-			if(d > MinInstanceDistance && d < MaxInstanceDistance){
+			if(distance > MinInstanceDistance && distance < MaxInstanceDistance){
 
-				int i = bots.Count;
-				int n = Bots.Count;
-				if(n < MaxBotsInSpawnPoint){
+				if(Bots.Count < MaxBotsInSpawnPoint){
 
-					md = 99999;
+					minDistance = 99999;
 					for(int j = 0; j < bots.Count; j++){
 						if(bots[j]!=null){
-							d = Vector3.Distance(bots[j].transform.position,transform.position);
-							if(d > 0.001f && d < md){
-								md = d;
+							distance = Vector3.Distance(bots[j].transform.position,transform.position);
+							if(distance > 0.001f && distance < minDistance){
+								minDistance = distance;
 							}
 						}
 						else{
@@ -80,11 +78,11 @@ public class BotSpawnPoint : MonoBehaviour {
 						}
 					}
 
-					if(md > 8){
-						g = Instantiate(Resources.Load("Bots/"+PrefabNames[Random.Range(0,PrefabNames.Length)]), transform.position+new Vector3(0,0,0), Quaternion.Euler(new Vector3(0,Random.Range(0,359),0))) as GameObject;
-						g.transform.SetParent(transform);
-						bots.Add(g);
-						Bots.Add(g);
+					if(minDistance > 8){
+						bot = Instantiate(Resources.Load("Bots/"+PrefabNames[Random.Range(0,PrefabNames.Length)]), transform.position, Quaternion.Euler(new Vector3(0,Random.Range(0,359),0))) as GameObject;
+						bot.transform.SetParent(transform);
+						bots.Add(bot);
+						Bots.Add(bot);
 					}
 				}
 			}

@@ -36,10 +36,10 @@ public class CarController : MonoBehaviour {
         {
             wheels[i + WColForward.Length] = SetupWheels(wheelsB[i], WColBack[i]);
         }
-        GameObject tmp = GameObject.Find("Camera");
-        if (tmp != null)
+        GameObject cam = GameObject.Find("Camera");
+        if (cam != null)
         {
-            _game = tmp.GetComponent<gGame>();
+            _game = cam.GetComponent<gGame>();
         }
     }
 
@@ -53,47 +53,46 @@ public class CarController : MonoBehaviour {
         float steer = 0;
         if (isBot)
         {
-            GameObject ppent = GameObject.Find("p" + (botPoint).ToString());
-            if (ppent != null)
+            GameObject point = GameObject.Find("p" + botPoint.ToString());
+            if (point != null)
             {
-                botPT = ppent.transform.position;
+                botPT = point.transform.position;
 
                 ff.transform.LookAt(botPT);
-                float o = ff.transform.rotation.eulerAngles.y - transform.rotation.eulerAngles.y;
-                Vector3 pbt_v = ppent.transform.position;
+                float angle = ff.transform.rotation.eulerAngles.y - transform.rotation.eulerAngles.y;
                 Vector2 v1 = new Vector2(transform.forward.x, transform.forward.z);
                 v1 = v1.normalized / v1.normalized.magnitude;
                 Vector2 v2 = new Vector2(ff.transform.forward.normalized.x, ff.transform.forward.normalized.z);
                 v2 = v2.normalized / v2.normalized.magnitude;
-                o = Mathf.Acos(v1.x * v2.x + v1.y * v2.y) * 57.29578f;
+                angle = Mathf.Acos(v1.x * v2.x + v1.y * v2.y) * Mathf.Rad2Deg;
                 transform.Rotate(new Vector3(0, 5, 0));
                 v1 = new Vector2(transform.forward.x, transform.forward.z);
                 v1 = v1.normalized / v1.normalized.magnitude;
                 transform.Rotate(new Vector3(0, -5, 0));
-                float o2 = Mathf.Acos(v1.x * v2.x + v1.y * v2.y) * 57.29578f;
-                float tr = 0;
-                float br = 0.2f;
-                if (o2 > o)
+                float angleTurned = Mathf.Acos(v1.x * v2.x + v1.y * v2.y) * Mathf.Rad2Deg;
+                float turn = 0;
+                float extraAccel = 0.2f;
+                if (angleTurned > angle)
                 {
-                    tr = -Mathf.Clamp(o / 45, 0, 1);
-                    if (tr<-0.95f)
+                    turn = -Mathf.Clamp(angle / 45, 0, 1);
+                    if (turn<-0.95f)
                     {
-                        br = 0;
+                        extraAccel = 0;
                     }
                 }
-                else if (o2 < o)
+                else if (angleTurned < angle)
                 {
 
-                    tr = Mathf.Clamp(o / 45, 0, 1);
-                    if (tr > 0.95f)
+                    turn = Mathf.Clamp(angle / 45, 0, 1);
+                    if (turn > 0.95f)
                     {
-                        br = 0;
+                        extraAccel = 0;
                     }
 
                 }
                 Debug.DrawLine(ff.transform.position, ff.transform.position + (ff.transform.forward * 5));
-                steer = tr;
-                accel = 0.5f + br;
+                steer = turn;
+                accel = 0.5f + extraAccel;
             }
             else
             {
@@ -134,7 +133,7 @@ public class CarController : MonoBehaviour {
     }
     public void AddZerno() {
         if(isBot)
-        Instantiate(zerno, zernoPoint.position, Quaternion.Euler(Vector3.zero));
+        Instantiate(zerno, zernoPoint.position, Quaternion.identity);
     }
 
     private void UpdateWheels()

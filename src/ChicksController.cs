@@ -22,24 +22,24 @@ public class ChicksController : MonoBehaviour
 
     void RespawnNests()
     {
-        var temp = GameObject.Find("nestPlace(Clone)");
-        Destroy(temp);
+        var nestPlaceClone = GameObject.Find("nestPlace(Clone)");
+        Destroy(nestPlaceClone);
 
         // instantiate nests
-        GameObject[] thisTr = GameObject.FindGameObjectsWithTag("TR");
-        foreach(var g in thisTr)
+        GameObject[] trees = GameObject.FindGameObjectsWithTag("TR");
+        foreach(var tree in trees)
         {
-            GameObject temp2 = Instantiate(nestPlace) as GameObject;
-            temp2.transform.parent = g.transform;
-            temp2.transform.localPosition = Vector3.zero;
-            if (temp2.transform.position.y < 53f)
-                temp2.transform.position = new Vector3(temp2.transform.position.x, 53f, temp2.transform.position.z);
+            GameObject nest = Instantiate(nestPlace);
+            nest.transform.parent = tree.transform;
+            nest.transform.localPosition = Vector3.zero;
+            if (nest.transform.position.y < 53f)
+                nest.transform.position = new Vector3(nest.transform.position.x, 53f, nest.transform.position.z);
         }
         looker.Instance.updateNests();
     }
     void Update()
     {
-        food -= Time.deltaTime * 1;
+        food -= Time.deltaTime;
         if (food <= 0)
         {
             Destroy(this.gameObject);
@@ -52,9 +52,9 @@ public class ChicksController : MonoBehaviour
         chickFoodBar.fillAmount = food / foodMax;
         if (timeToHatch >= 900)///15min
         {
-            GameObject chick1 = Instantiate(adult) as GameObject;
-            GameObject chick2 = Instantiate(adult) as GameObject;
-            GameObject chick3 = Instantiate(adult) as GameObject;
+            GameObject chick1 = Instantiate(adult);
+            GameObject chick2 = Instantiate(adult);
+            GameObject chick3 = Instantiate(adult);
 
             chick1.GetComponent<allyScript>().isAlly = true;
             chick1.transform.position = this.transform.position;

@@ -2,8 +2,8 @@
  * Runs one game session. Awake restores progress and stats from PlayerPrefs into playerInfo and
  * into the PlayerController on the same object. Each frame, Update refreshes the mission bar, the
  * currency and XP displays and the joystick axes, then checks the per-level win conditions through
- * winwin. Win and Lose swap to their screens and update the shared "missions" counter. The Level
- * and LoadMenu methods save, set Time.timeScale back to 1 and reload the "game" or "menu" scene.
+ * CheckLevelGoals. Win and Lose swap to their screens and update the shared "missions" counter. The
+ * Level and LoadMenu methods save, set Time.timeScale back to 1 and reload the "game" or "menu" scene.
  * The menu reads the same LevelCurrent, GAMEMODE, MaxOpenLevel and "lvls" keys, and this object
  * must also carry UpgradeManager.
  */
@@ -181,7 +181,7 @@ public class GameManager : MonoBehaviour {
 
 		// Runs every frame. Win raises LevelCurrent, so the condition that just fired stops
 		// matching on the next frame.
-		winwin ();
+		CheckLevelGoals ();
 
         // Any frame where time is stopped while isPause is false restarts time and sound.
         if (Time.timeScale == 0 && !isPause)
@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour {
 			playerInfo.PLEVEL++;
 		}
 		// Example: XP 125 at PLEVEL 1 gives 125/500 = 0.25.
-		xpBar.fillAmount = (float)playerInfo.XP / (float)(250 + (playerInfo.PLEVEL * 250));
+		xpBar.fillAmount = (float)playerInfo.XP / (250 + (playerInfo.PLEVEL * 250));
 
         if(gameState == GameState.Play)
         {
@@ -317,7 +317,7 @@ public class GameManager : MonoBehaviour {
         PlayerPrefs.SetFloat("ADS_Timer", Time.time % 180);
     }
 
-	private void winwin(){
+	private void CheckLevelGoals(){
 		if (PlayerPrefs.GetInt ("GAMEMODE") == 0) {
 			if (playerInfo.LevelCurrent == 1 && popcounter >= 5) {
 				Win ();
@@ -407,13 +407,13 @@ public class GameManager : MonoBehaviour {
 
         // Each upgrade level adds 100 to the base 100, so healthLvl 2 gives 300 and full health.
         // Food and energy below follow the same rule.
-        GetComponent<PlayerController>().healthMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("healthLvl"));
+        GetComponent<PlayerController>().healthMax = 100 + 100 * PlayerPrefs.GetInt("healthLvl");
         GetComponent<PlayerController>().healthCurrent = GetComponent<PlayerController>().healthMax;
 
-        GetComponent<PlayerController>().foodMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("foodLvl"));
+        GetComponent<PlayerController>().foodMax = 100 + 100 * PlayerPrefs.GetInt("foodLvl");
         GetComponent<PlayerController>().foodCurrent = GetComponent<PlayerController>().foodMax;
 
-        GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(100 * PlayerPrefs.GetInt("agilityLvl"));
+        GetComponent<PlayerController>().energyMax = 100 + 100 * PlayerPrefs.GetInt("agilityLvl");
         GetComponent<PlayerController>().energyCurrent = GetComponent<PlayerController>().energyMax;
 
 
@@ -455,10 +455,10 @@ public class GameManager : MonoBehaviour {
 	public void SaveTutor(){
 		PlayerPrefs.SetInt ("tutor", 1);
 
-		int w = PlayerPrefs.GetInt ("money", 0);
+		int moneyGiven = PlayerPrefs.GetInt ("money", 0);
 		// The "money" key becomes 100 inside getMoney, so the grant happens at most once per set
 		// of saved data.
-		if (w == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled) {
+		if (moneyGiven == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled) {
 			GetComponent<IfYouBuyItIGiveYouMoney> ().getMoney ();
 			PlayerPrefs.SetInt ("xpCurrency", playerInfo.xpCurrency);
 		}

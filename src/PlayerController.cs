@@ -262,7 +262,7 @@ public class PlayerController : MonoBehaviour
 				{
 					animstate = 10;
 					player.transform.Translate(Vector3.down * runSpeed * 0.9f * Time.deltaTime * -gm.JoyPos.y);
-					rbpl.velocity = new Vector3(rbpl.velocity.x, runSpeed * (-0.17f), rbpl.velocity.z);
+					playerBody.velocity = new Vector3(playerBody.velocity.x, runSpeed * -0.17f, playerBody.velocity.z);
 					player.transform.Translate(transform.forward * runSpeed * Time.deltaTime * -gm.JoyPos.y * 0.2f);
 				}
 
@@ -272,7 +272,7 @@ public class PlayerController : MonoBehaviour
         {
             if (eatf == 0 && attackf == 0 && attackfull == 0)
             {
-                vel = (new Vector3(0, 0, 0));
+                vel = Vector3.zero;
                 player.GetComponent<Rigidbody>().useGravity = true;
 				if (gm.JoyPos.y > 0.8f)
 				{
@@ -291,7 +291,7 @@ public class PlayerController : MonoBehaviour
 					vel += transform.forward * runSpeed * Time.deltaTime * (gm.JoyPos.y/3)*speedFocus;
 				}
 
-                if (vel !=new Vector3(0,0,0))
+                if (vel != Vector3.zero)
                 {
                     XPforRun += Time.deltaTime;
                 }
@@ -829,27 +829,27 @@ public class PlayerController : MonoBehaviour
     }
     public fadeStats inHp, ibEn, inFd, inWt;
 
-    private Vector3 trforlocalscale;
+    private Vector3 trForwardScale;
     private void UpdateStats()
     {
-        trForward.localScale = trforlocalscale;
+        trForward.localScale = trForwardScale;
 
-        trft += Time.deltaTime;
+        trForwardTimer += Time.deltaTime;
 
-        if (trft > 1)
+        if (trForwardTimer > 1)
         {
-            trft = 0;
-            trForward.localScale = new Vector3(trforlocalscale.x, trforlocalscale.y, 0.01f);
+            trForwardTimer = 0;
+            trForward.localScale = new Vector3(trForwardScale.x, trForwardScale.y, 0.01f);
         }
         
 
-        t += Time.deltaTime;
+        hungerTimer += Time.deltaTime;
 
         
 
-        if (t > 6)
+        if (hungerTimer > 6)
         {
-            t = 0;
+            hungerTimer = 0;
             
             foodCurrent -=2;
 
@@ -863,7 +863,7 @@ public class PlayerController : MonoBehaviour
           }
         }
         
-        counterLEVEL.text = (gm.playerInfo.PLEVEL).ToString();
+        counterLEVEL.text = gm.playerInfo.PLEVEL.ToString();
     }
 
     GameManager gm;
@@ -899,12 +899,12 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        tenergy += Time.deltaTime;
+        energyTimer += Time.deltaTime;
         if (gm.JoyPos.y == 0 && gm.JoyPos.x == 0)
         {
-            if (tenergy > 0.15f)
+            if (energyTimer > 0.15f)
             {
-                tenergy = 0;
+                energyTimer = 0;
                 if (playerType == PlayerType.Bird)
                 {
                     energyCurrent += 0.05f;
@@ -925,9 +925,9 @@ public class PlayerController : MonoBehaviour
         {
             if (gm.JoyPos.y > 0.5f)
             {
-                if (tenergy > 1)
+                if (energyTimer > 1)
                 {
-                    tenergy = 0;
+                    energyTimer = 0;
                     if (playerType == PlayerType.Bird)
                     {
                         energyCurrent -= 0.5f;
@@ -943,9 +943,9 @@ public class PlayerController : MonoBehaviour
             else
          if (gm.JoyPos.y < 0.5f)
             {
-                if (tenergy > 1)
+                if (energyTimer > 1)
                 {
-                    tenergy = 0;
+                    energyTimer = 0;
                     if (playerType == PlayerType.Bird)
                     {
                         energyCurrent -= 0.5f;
@@ -979,9 +979,9 @@ public class PlayerController : MonoBehaviour
     void UpdateDebug()
     {
     }
-      float  tenergy;
+      float  energyTimer;
     bool swimbool;
-    float t, trft;
+    float hungerTimer, trForwardTimer;
     float oot;
     private float jumpf;
     public float jumptimer;
@@ -1001,12 +1001,12 @@ public class PlayerController : MonoBehaviour
         player.transform.rotation = stPos.rotation;
         jumptimer = 0.8f;
         maxspeed = runSpeed;
-        trforlocalscale = trForward.localScale;
+        trForwardScale = trForward.localScale;
         animals = GameObject.FindGameObjectsWithTag("Animal");
         player.GetComponent<Rigidbody>().useGravity = true;
         gm = GetComponent<GameManager>();
         anim = GameObject.Find("PigeonVer1.1").GetComponent<Animation>();
-        rbpl = player.GetComponent<Rigidbody>();
+        playerBody = player.GetComponent<Rigidbody>();
         animstate = 0;
         eattimer = 2;
         XPtimer = 2;
@@ -1155,7 +1155,7 @@ public class PlayerController : MonoBehaviour
 	public bool isNektar, isDew;
 
     public GameObject nest;
-    Rigidbody rbpl;
+    Rigidbody playerBody;
     public Text tmp;
     public bool isNonFood = true;
 
@@ -1169,10 +1169,10 @@ public class PlayerController : MonoBehaviour
 		textTotem.text = scoresTotem.ToString();
 
 
-		if (gm.PL.GetComponent<Rigidbody>().velocity.y <= -(4) && playerType == PlayerType.Ground)
+		if (gm.PL.GetComponent<Rigidbody>().velocity.y <= -4 && playerType == PlayerType.Ground)
         {
             Fly();
-			rbpl.velocity = new Vector3(rbpl.velocity.x, (-0.5f), rbpl.velocity.z);
+			playerBody.velocity = new Vector3(playerBody.velocity.x, -0.5f, playerBody.velocity.z);
         }
 
 

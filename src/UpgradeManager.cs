@@ -84,9 +84,9 @@ public class UpgradeManager : MonoBehaviour
     }
     public void SavePP()
     {
-        GetComponent<PlayerController>().healthMax = 100 + Mathf.RoundToInt(100 * (healthLvl));
-        GetComponent<PlayerController>().foodMax = 100 + Mathf.RoundToInt(100 * (foodLvl));
-        GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(100 * (agilityLvl));
+        GetComponent<PlayerController>().healthMax = 100 + 100 * healthLvl;
+        GetComponent<PlayerController>().foodMax = 100 + 100 * foodLvl;
+        GetComponent<PlayerController>().energyMax = 100 + 100 * agilityLvl;
         GetComponent<PlayerController>().Damage = GetComponent<PlayerController>().defaultDamage = 10 + attackLvl;
         GetComponent<PlayerController>().poopRad = poopLvl;
         GetComponent<PlayerController>().dmg_multiplier = (1.0f + (PlayerPrefs.GetInt("Skill_0_lvl") / 10f)) * (1 + Horn);

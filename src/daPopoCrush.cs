@@ -38,8 +38,8 @@ public class daPopoCrush : MonoBehaviour
             rewardText.SetActive(true);
         }
 
-        GameObject newSheeet = Instantiate(shit, collision.contacts[0].point, Quaternion.EulerAngles(0, 0, 0)) as GameObject;
-        newSheeet.transform.parent = collision.gameObject.transform;
+        GameObject poopMark = Instantiate(shit, collision.contacts[0].point, Quaternion.identity);
+        poopMark.transform.parent = collision.gameObject.transform;
         Debug.Log("da Popo");
         Debug.Log(collision.gameObject);
         transform.parent = GameObject.Find("Player").transform;

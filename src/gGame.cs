@@ -22,7 +22,7 @@ public class gGame : MonoBehaviour {
 
     public GameObject[] level;
     public GameObject player;
-    int tt = 0;
+    int frame = 0;
 
     public float moveUp = 0;
     public float moveDown = 0;
@@ -44,7 +44,7 @@ public class gGame : MonoBehaviour {
     public bool moveTrans = true;
     public bool m_moveUp = true;
     void Start() {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;//не засыпать
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;//не засыпать
         LoadPlayerData();
         LoadLevel(p_currentLevel);
 
@@ -96,7 +96,7 @@ public class gGame : MonoBehaviour {
     {
         if (!pause)
         {
-            tt++;
+            frame++;
             TimerUpd();
             PlayerController();
             CheckGameRules(p_currentLevel);
@@ -112,14 +112,11 @@ public class gGame : MonoBehaviour {
             {
                 myTimer = 0;
             }
-            if (tt % 5 == 0)
+            if (frame % 5 == 0)
             {
                 p_Time = (int)myTimer;
-                string sek;
-                sek = "";
-                int t = (int)((myTimer % 1) * 100);
-                sek = p_Time.ToString() + ":" + t.ToString();
-                textTime.GetComponent<Text>().text = "Time: " + sek;
+                int hundredths = (int)((myTimer % 1) * 100);
+                textTime.GetComponent<Text>().text = "Time: " + p_Time.ToString() + ":" + hundredths.ToString();
             }
         }
         else
@@ -129,7 +126,7 @@ public class gGame : MonoBehaviour {
             {
                 myTimer = 0;
             }
-            if (tt % 5 == 0)
+            if (frame % 5 == 0)
             {
                 p_Time = (int)myTimer;
             }
@@ -137,7 +134,7 @@ public class gGame : MonoBehaviour {
     }
     void CheckGameRules(int id)//проверка правил игры
     {
-        if (tt % 30 == 0)
+        if (frame % 30 == 0)
         {
             if (id == 1)//уровень 1
             {
@@ -231,7 +228,7 @@ public class gGame : MonoBehaviour {
         id -= 1;//равнять на индекс с нуля
         if (id >= 0 && level.Length > id)//если в массиве есть запрашиваемый индекс, создаем
         {
-            Instantiate(level[id], Vector3.zero, Quaternion.Euler(Vector3.zero));//создаем уровень
+            Instantiate(level[id], Vector3.zero, Quaternion.identity);//создаем уровень
         }
     }
     public void LoadMenu()
