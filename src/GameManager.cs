@@ -455,10 +455,10 @@ public class GameManager : MonoBehaviour {
 	public void SaveTutor(){
 		PlayerPrefs.SetInt ("tutor", 1);
 
-		int moneyGiven = PlayerPrefs.GetInt ("money", 0);
+		int w = PlayerPrefs.GetInt ("money", 0);
 		// The "money" key becomes 100 inside getMoney, so the grant happens at most once per set
 		// of saved data.
-		if (moneyGiven == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled) {
+		if (w == 0 && GetComponent<IfYouBuyItIGiveYouMoney>().enabled) {
 			GetComponent<IfYouBuyItIGiveYouMoney> ().getMoney ();
 			PlayerPrefs.SetInt ("xpCurrency", playerInfo.xpCurrency);
 		}
